@@ -1,0 +1,8 @@
+public enum GameMode
+{
+	NormalRace,
+	Elimination,
+	TimeAttack,
+	Checkpoints,
+	BeatThemAll
+}
