@@ -71,9 +71,7 @@ public class GameModes : MonoBehaviour
 	{
 		if (gameMode == GameMode.TimeAttack)
 		{
-			// Once time runs out this starts a new coroutine every frame, since the check does not
-			// look at winState.
-			if (Time.time > finishingTime)
+			if (winState == 0 && Time.time > finishingTime)
 				StartCoroutine(ChangeWinState(-1));
 			else if (winState == 0)
 			{

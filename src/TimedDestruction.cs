@@ -42,8 +42,8 @@ public class TimedDestruction : MonoBehaviour
 
     public virtual void Update()
     {
-        // Destroys only once the deadline has strictly passed.
-        if (!(Time.time <= lifeTime))
+        // Destroys only when ready and once the deadline has strictly passed.
+        if (ReadyToDestroy && !(Time.time <= lifeTime))
             Destroy(this.gameObject);
     }
 
