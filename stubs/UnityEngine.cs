@@ -1,6 +1,5 @@
 // A plain stand-in for the Unity engine: no rendering, physics, sound or input device.
-// It holds only what the game's scripts call, plus the engine's part of running them:
-// Engine.Frame calls Start, Update and OnGUI and resumes coroutines.
+// Only what the game's scripts call, and the engine's part of running them (Engine.Frame).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,9 +13,8 @@ namespace UnityEngine
 		public string name;
 		internal bool destroyed;
 		
-		public static implicit operator bool (Object o) { return o != null && !o.destroyed; }
-		
-		public static void Destroy (Object o) { o.destroyed = true; }
+		public static implicit operator bool (Object o) => o != null && !o.destroyed;
+		public static void Destroy (Object o) => o.destroyed = true;
 	}
 	
 	public class GameObject : Object
@@ -24,16 +22,19 @@ namespace UnityEngine
 		public string tag;
 		public bool activeSelf = true;
 		public readonly Transform transform;
-		readonly List<Component> components = new List<Component>();
+		internal readonly List<Component> components = new List<Component>();
 		
-		public GameObject (string name = "")
+		public GameObject (string name)
 		{
 			this.name = name;
 			transform = AddComponent<Transform>();
 			Engine.objects.Add(this);
 		}
 		
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Rigidbody rigidbody => GetComponent<Rigidbody>();
+		public T GetComponent<T> () where T : Component => (T) GetComponent(typeof(T));
+		public Component GetComponent (Type type) => components.Find(type.IsInstanceOfType);
+		public void SetActive (bool value) => activeSelf = value;
 		
 		public T AddComponent<T> () where T : Component, new()
 		{
@@ -42,18 +43,10 @@ namespace UnityEngine
 			return c;
 		}
 		
-		public T GetComponent<T> () where T : Component { return (T) GetComponent(typeof(T)); }
-		
-		public Component GetComponent (Type type) { return components.Find(type.IsInstanceOfType); }
-		
-		internal IEnumerable<Component> Components () { return components.ToArray(); }
-		
-		public void SetActive (bool value) { activeSelf = value; }
-		
-		// Calls the method on every component that has it, as physics and the renderer would.
+		// Calls the method on each component that has one, as physics and the renderer would.
 		public void SendMessage (string methodName, object value = null)
 		{
-			foreach (var c in Components())
+			foreach (var c in components.ToArray())
 				Engine.Call(c, methodName, value);
 		}
 	}
@@ -61,10 +54,9 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
-		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
-		
-		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
+		public Transform transform => gameObject.transform;
+		public string tag => gameObject.tag;
+		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
 	}
 	
 	public class Behaviour : Component { public bool enabled = true; }
@@ -72,9 +64,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		
-		// Runs the coroutine to its first yield at once.
-		public void StartCoroutine (IEnumerator routine) { Engine.Run(routine); }
+		public void StartCoroutine (IEnumerator routine) => Engine.Run(routine);
 	}
 	
 	public class Transform : Component { public Vector3 position; }
@@ -89,7 +79,7 @@ namespace UnityEngine
 	public class WaitForSeconds
 	{
 		public readonly float seconds;
-		public WaitForSeconds (float seconds) { this.seconds = seconds; }
+		public WaitForSeconds (float seconds) => this.seconds = seconds;
 	}
 	
 	public struct Vector2 { public float x, y; }
@@ -97,29 +87,27 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
-		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public override string ToString () { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
+		public Vector3 (float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
+		public override string ToString () => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 	
 	public struct Rect
 	{
 		public float x, y, width, height;
-		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect (float x, float y, float width, float height) => (this.x, this.y, this.width, this.height) = (x, y, width, height);
 	}
 	
 	public static class Time
 	{
-		public static float time;
-		public static float timeScale = 1;
+		public static float time, timeScale = 1;
 	}
 	
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random();
 		
-		public static float value { get { return (float) random.NextDouble(); } }
-		
-		public static float Range (float min, float max) { return min + value * (max - min); }
+		public static float value => (float) random.NextDouble();
+		public static float Range (float min, float max) => min + value * (max - min);
 		
 		public static Vector3 insideUnitSphere
 		{
@@ -134,23 +122,21 @@ namespace UnityEngine
 		}
 	}
 	
+	// Keeps what the current frame draws, buttons in brackets.
 	public static class GUI
 	{
 		public static GUISkin skin;
-		// What the current frame draws; buttons stand in brackets.
 		public static readonly List<(Rect rect, string text)> drawn = new List<(Rect, string)>();
 		
-		public static void Label (Rect rect, string text) { drawn.Add((rect, text)); }
-		
-		public static void Box (Rect rect, string text) { drawn.Add((rect, text)); }
-		
-		public static bool Button (Rect rect, Texture image) { return Button(rect, image.name); }
+		public static void Label (Rect rect, string text) => drawn.Add((rect, text));
+		public static void Box (Rect rect, string text) => drawn.Add((rect, text));
+		public static bool Button (Rect rect, Texture image) => Button(rect, image.name);
 		
 		public static bool Button (Rect rect, string text)
 		{
 			drawn.Add((rect, "[" + text + "]"));
-			var c = Engine.click;
-			return c.HasValue && c.Value.x >= rect.x && c.Value.x < rect.x + rect.width && c.Value.y >= rect.y && c.Value.y < rect.y + rect.height;
+			var c = Engine.click ?? new Vector2 { x = -1 };
+			return c.x >= rect.x && c.x < rect.x + rect.width && c.y >= rect.y && c.y < rect.y + rect.height;
 		}
 	}
 	
@@ -160,25 +146,24 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
 		
-		public static bool HasKey (string key) { return prefs.ContainsKey(key); }
-		public static int GetInt (string key) { return prefs.TryGetValue(key, out var v) ? v : 0; }
-		public static void SetInt (string key, int value) { prefs[key] = value; }
-		public static void DeleteAll () { prefs.Clear(); }
+		public static bool HasKey (string key) => prefs.ContainsKey(key);
+		public static int GetInt (string key) => prefs.GetValueOrDefault(key);
+		public static void SetInt (string key, int value) => prefs[key] = value;
+		public static void DeleteAll () => prefs.Clear();
 	}
 	
 	public static class Application
 	{
 		// The level last asked for, -1 while none was.
 		public static int loadedLevel = -1;
-		
-		public static void LoadLevel (int index) { loadedLevel = index; }
+		public static void LoadLevel (int index) => loadedLevel = index;
 	}
 	
 	public enum KeyCode { O }
 	
 	public static class Input
 	{
-		public static bool GetKeyUp (KeyCode key) { return Engine.keyUp == key; }
+		public static bool GetKeyUp (KeyCode key) => Engine.keyUp == key;
 	}
 	
 	// The engine's loop, driven by the host that plays a scene.
@@ -186,18 +171,17 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<(IEnumerator routine, float at)> waiting = new List<(IEnumerator, float)>();
-		// The mouse click and the released key that the next frame sees.
+		// What the mouse clicks and which key is released in the next frame.
 		public static Vector2? click;
 		public static KeyCode? keyUp;
 		
-		// Clicks the middle of the button drawn last frame with this text.
+		// Clicks the middle of the button that the last frame drew with this text.
 		public static void Click (string text)
 		{
 			var r = GUI.drawn.Find(d => d.text == "[" + text + "]").rect;
 			click = new Vector2 { x = r.x + r.width / 2, y = r.y + r.height / 2 };
 		}
 		
-		// Runs one frame of the given length.
 		public static void Frame (float seconds)
 		{
 			Time.time += seconds;
@@ -237,15 +221,12 @@ namespace UnityEngine
 				waiting.Add((routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 		}
 		
-		static List<MonoBehaviour> Behaviours ()
-		{
-			return objects.Where(o => o && o.activeSelf).SelectMany(o => o.Components()).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
-		}
+		static List<MonoBehaviour> Behaviours () => objects.Where(o => o && o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 		
 		internal static object Call (Component c, string methodName, object value = null)
 		{
 			var m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return m == null ? null : m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
+			return m?.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 		}
 	}
 }
