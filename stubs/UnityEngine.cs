@@ -135,8 +135,7 @@ namespace UnityEngine
 		public static bool Button (Rect rect, string text)
 		{
 			drawn.Add((rect, "[" + text + "]"));
-			var c = Engine.click ?? new Vector2 { x = -1 };
-			return c.x >= rect.x && c.x < rect.x + rect.width && c.y >= rect.y && c.y < rect.y + rect.height;
+			return Engine.click is Vector2 c && c.x >= rect.x && c.x < rect.x + rect.width && c.y >= rect.y && c.y < rect.y + rect.height;
 		}
 	}
 	
