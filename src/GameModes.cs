@@ -159,7 +159,7 @@ public class GameModes : MonoBehaviour
 				}
 				break;
 			case GameMode.TimeAttack:
-				if (cc.currentLap > lapQuantity)
+				if (winState == 0 && cc.currentLap > lapQuantity)
 				{
 					if (Time.time < finishingTime)
 						StartCoroutine(ChangeWinState(1));

@@ -86,10 +86,13 @@ public class GameTests
 	}
 	
 	[Fact]
-	public void TimeAttackRunningOutEndsTheRaceOnce ()
+	public void TimeAttackRunningOutEndsTheRaceOnceEvenIfTheCarThenSlidesOverTheLine ()
 	{
 		var race = Scene.BuildRace(GameMode.TimeAttack);
-		Scene.Run(17.5f);
+		Scene.Lap(race.checkpointCounters[0], race);
+		Scene.Run(12.5f);
+		Scene.Lap(race.checkpointCounters[0], race);
+		Scene.Run(1.5f);
 		AssertMenuStaysOn(race, "GAME OVER");
 	}
 	
