@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -12,10 +11,8 @@ public class LevelComplete : MonoBehaviour
         // Keys are "LockedLevel" plus the index, such as "LockedLevel2"; elements without a saved
         // key keep their state.
         for (int x = 0; x < levelWindow.Elements.Length; x++)
-            if (PlayerPrefs.HasKey(RuntimeServices.op_Addition("LockedLevel", x.ToString())))
-                LockLevel(x,
-                          PlayerPrefs.GetInt(RuntimeServices.op_Addition("LockedLevel",
-                                                                         x.ToString())));
+            if (PlayerPrefs.HasKey("LockedLevel" + x.ToString()))
+                LockLevel(x, PlayerPrefs.GetInt("LockedLevel" + x.ToString()));
         Time.timeScale = 1;
     }
 
@@ -31,7 +28,7 @@ public class LevelComplete : MonoBehaviour
     /// </summary>
     public virtual void LockLevel(int index, int state)
     {
-        if ((bool) levelWindow && levelWindow.Elements.Length > index)
+        if (levelWindow && levelWindow.Elements.Length > index)
             if (state > 0)
                 levelWindow.Elements[index].Locked(true);
             else
