@@ -16,7 +16,7 @@ public class PathRandomizer : MonoBehaviour
         yield return new WaitForSeconds(1f);
         // Uses a WaypointsHolder on this object when none was assigned.
         if (!waypointsHolder)
-            waypointsHolder = (WaypointsHolder) gameObject.GetComponent(typeof(WaypointsHolder));
+            waypointsHolder = gameObject.GetComponent<WaypointsHolder>();
 
         if (waypointsHolder.waypoints.Length > 0)
         {
@@ -28,17 +28,10 @@ public class PathRandomizer : MonoBehaviour
             {
                 // Each axis takes a fresh insideUnitSphere sample in -1..1, so randomizeArea.x = 2
                 // shifts x by up to 2 either way.
-                float x2 = waypointsHolder.waypoints[i].transform.position.x + Random.insideUnitSphere.x * randomizeArea.x;
                 Vector3 pos = waypointsHolder.waypoints[i].transform.position;
-                pos.x = x2;
-                waypointsHolder.waypoints[i].transform.position = pos;
-                float y2 = waypointsHolder.waypoints[i].transform.position.y + Random.insideUnitSphere.y * randomizeArea.y;
-                pos = waypointsHolder.waypoints[i].transform.position;
-                pos.y = y2;
-                waypointsHolder.waypoints[i].transform.position = pos;
-                float z2 = waypointsHolder.waypoints[i].transform.position.z + Random.insideUnitSphere.z * randomizeArea.z;
-                pos = waypointsHolder.waypoints[i].transform.position;
-                pos.z = z2;
+                pos.x += Random.insideUnitSphere.x * randomizeArea.x;
+                pos.y += Random.insideUnitSphere.y * randomizeArea.y;
+                pos.z += Random.insideUnitSphere.z * randomizeArea.z;
                 waypointsHolder.waypoints[i].transform.position = pos;
             }
         }
