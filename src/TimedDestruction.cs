@@ -43,7 +43,7 @@ public class TimedDestruction : MonoBehaviour
     public virtual void Update()
     {
         // Destroys only when ready and once the deadline has strictly passed.
-        if (ReadyToDestroy && !(Time.time <= lifeTime))
+        if (ReadyToDestroy && Time.time > lifeTime)
             Destroy(this.gameObject);
     }
 
